@@ -1077,7 +1077,11 @@ public class MainGameLogic : MonoBehaviour
 
         // In levels 8–11 the switch button appears once the sphere reports it was hit.
         // GameObject.Find runs every frame, so an active object named "SphereTrigger" must exist
-        // all the time, or this throws.
+        // all the time, or this throws. Truck-only mode shows no car and never the button.
+        if (PlayerPrefs.GetInt("modeSelected") == 2)
+        {
+            return;
+        }
         if (levelNumber == 8)
         {
             if (GameObject.Find("SphereTrigger").GetComponent<SphereTrigger>().sphereTriggered)

@@ -22,7 +22,7 @@ public class SwitchCar : MonoBehaviour
     void Start()
     {
         // The level number comes from PlayerPrefs key "levelSelected". car1 is assigned only for
-        // the level numbers handled below, and Update reads car1 every frame.
+        // the level numbers handled below; while it is unset, Update aims no car arrow.
         levelNumber = PlayerPrefs.GetInt("levelSelected");
         // The truck and its "Trailer (1)", "Ramp" and "Arrow" children are all found by exact
         // object name, so renaming any of them in the scene stops these lookups from matching.
@@ -189,6 +189,9 @@ public class SwitchCar : MonoBehaviour
             }
         }
 
+        // Level 3 sets no car1: both cars ride on the trailer.
+        if (car1 == null)
+            return;
         foreach (Transform child in car1.transform)
         {
 

@@ -80,11 +80,11 @@ public class touchControl : MonoBehaviour
                                     else if (swipeValue < 0) //DOWN
                                     {
                                         transform.Rotate(-swipeValue, 0, 0);
-                                        // Only a value strictly between 20 and 21 is pulled back
-                                        // to 20.
+                                        // After a downward step, any value between 20 and 335 is
+                                        // pulled back to 20.
                                         if (transform.localEulerAngles.x > 20)
                                         {
-                                            if (transform.localEulerAngles.x < 21)
+                                            if (transform.localEulerAngles.x < 335)
                                             {
                                                 transform.localEulerAngles = new Vector3(20, transform.localEulerAngles.y, 0);
                                             }

@@ -76,6 +76,7 @@ public class JobTests
         Assert.Null(scene.car1.GetComponent<Rigidbody>());
         Assert.Null(scene.car2.GetComponent<RCCCarControllerV2>());
         Assert.Null(scene.car2.GetComponent<Rigidbody>());
+        Assert.DoesNotContain("Exception", scene.Describe());
     }
 
     [Theory]
@@ -106,6 +107,8 @@ public class JobTests
         Assert.False(Arrow(scene.truck).activeSelf);
         Assert.False(scene.trailer.activeSelf);
         Assert.False(scene.car1.activeInHierarchy);
+        scene.Act("wait", "2");
+        Assert.DoesNotContain("Exception", scene.Describe());
     }
 
     [Fact]
@@ -259,6 +262,17 @@ public class JobTests
         Assert.Equal(335f, scene.camera.transform.localEulerAngles.x);
         scene.Act("swipe", "540", "500", "700", "500");
         Assert.Equal(13f, scene.camera.transform.localEulerAngles.y);
+    }
+
+    [Fact]
+    public void SwipingDownStopsThePitchAt20()
+    {
+        var scene = new GameScene(1, 1);
+
+        scene.Act("swipe", "540", "900", "540", "300");
+        Assert.Equal(20f, scene.camera.transform.localEulerAngles.x);
+        scene.Act("swipe", "540", "300", "540", "400");
+        Assert.Equal(13f, scene.camera.transform.localEulerAngles.x);
     }
 
     [Fact]
