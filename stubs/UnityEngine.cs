@@ -312,10 +312,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Moved
     }
 
     public struct Touch
@@ -393,9 +390,9 @@ namespace UnityEngine
             destroyed.Clear();
         }
 
-        internal static IEnumerable<GameObject> Objects() => roots.ToList().SelectMany(r => Tree(r.transform));
+        internal static IEnumerable<GameObject> Objects() => roots.SelectMany(r => Tree(r.transform));
 
-        internal static IEnumerable<GameObject> Tree(Transform t) => new[] { t.gameObject }.Concat(t.children.ToList().SelectMany(Tree));
+        internal static IEnumerable<GameObject> Tree(Transform t) => new[] { t.gameObject }.Concat(t.children.SelectMany(Tree));
 
         /// <summary>
         /// An exception thrown by a behaviour is logged, and the frame goes on.
