@@ -20,9 +20,14 @@ public class touchControl : MonoBehaviour
         if (Input.touchCount > 0)
         {
             Touch touch = Input.touches[0];
+            // Every touch keeps its own start point, so one dragged into the band is measured from
+            // where it began.
+            if (touch.phase == TouchPhase.Began)
+            {
+                startPos = touch.position;
+            }
             // Only the first touch counts, and only between 32% and 68% of screen width; on a
-            // 1080-pixel-wide screen that is x from 345.6 to 734.4. A touch that begins outside
-            // the band never sets startPos, so an earlier start point is reused.
+            // 1080-pixel-wide screen that is x from 345.6 to 734.4.
             if (touch.position.x > Screen.width * 0.32f)
             {
                 if (touch.position.x < Screen.width * 0.68f)

@@ -273,6 +273,9 @@ public class JobTests
         Assert.Equal(20f, scene.camera.transform.localEulerAngles.x);
         scene.Act("swipe", "540", "300", "540", "400");
         Assert.Equal(13f, scene.camera.transform.localEulerAngles.x);
+        // Dragged in from the left, a level touch yaws right and leaves the pitch alone.
+        scene.Act("swipe", "100", "400", "540", "400");
+        Assert.Equal(new Vector3(13, 20, 0), scene.camera.transform.localEulerAngles);
     }
 
     [Fact]
