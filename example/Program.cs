@@ -96,7 +96,7 @@ public class GameScene
         return child;
     }
 
-    static Transform ChildNamed(GameObject parent, string name) => parent.transform.Cast<Transform>().FirstOrDefault(t => t.name == name);
+    public static Transform ChildNamed(GameObject parent, string name) => parent.transform.Cast<Transform>().FirstOrDefault(t => t.name == name);
 
     /// <summary>
     /// A car starts hidden. The collider sits two levels below the root, as SwitchCar reads it.
@@ -119,7 +119,7 @@ public class GameScene
         return vehicle;
     }
 
-    GameObject Named(string which) => which == "car1" ? car1 : which == "car2" ? car2 : truck;
+    public GameObject Named(string which) => which == "car1" ? car1 : which == "car2" ? car2 : truck;
 
     /// <summary>
     /// Carries out one action, then runs its frames; returns what it has to say.

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -10,12 +9,10 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
-    static Transform Child(GameObject parent, string name) => parent.transform.Cast<Transform>().FirstOrDefault(t => t.name == name);
-    static GameObject Arrow(GameObject vehicle) => Child(vehicle, "Arrow").gameObject;
+    static GameObject Arrow(GameObject vehicle) => GameScene.ChildNamed(vehicle, "Arrow").gameObject;
     static Transform ArrowTarget(GameObject vehicle) => Arrow(vehicle).GetComponent<LookAtTargetController>().Target;
     static RCCCarCamera CarCamera(GameScene scene) => scene.camera.GetComponent<RCCCarCamera>();
-    static GameObject Vehicle(GameScene scene, string which) => which == "car1" ? scene.car1 : which == "car2" ? scene.car2 : scene.truck;
-    static GameObject SwitchToCar() => Child(GameObject.Find("RCCCanvas"), "SwitchToCar")?.gameObject;
+    static GameObject SwitchToCar() => GameScene.ChildNamed(GameObject.Find("RCCCanvas"), "SwitchToCar")?.gameObject;
 
     [Theory]
     [InlineData(1, "car1", false)]
@@ -36,10 +33,10 @@ public class JobTests
     public void EachLevelDrivesItsVehicleFromTheSpawnPoint(int level, string driven, bool bothCars)
     {
         var scene = new GameScene(level, 1);
-        var vehicle = Vehicle(scene, driven);
+        var vehicle = scene.Named(driven);
 
         Assert.Equal("Level_" + level, scene.logic.currentLevelGameObject.name);
-        Assert.Equal(Child(scene.logic.currentLevelGameObject, "TruckSpawnPoint").position, scene.truck.transform.position);
+        Assert.Equal(GameScene.ChildNamed(scene.logic.currentLevelGameObject, "TruckSpawnPoint").position, scene.truck.transform.position);
         Assert.True(scene.car1.activeInHierarchy);
         Assert.Equal(bothCars, scene.car2.activeInHierarchy);
         Assert.True(vehicle.GetComponent<RCCCarControllerV2>().enabled);
@@ -68,7 +65,7 @@ public class JobTests
 
         Assert.Same(scene.trailer.transform, scene.car1.transform.parent);
         Assert.Same(scene.trailer.transform, scene.car2.transform.parent);
-        Assert.False(Child(scene.trailer, "Ramp").gameObject.activeSelf);
+        Assert.False(GameScene.ChildNamed(scene.trailer, "Ramp").gameObject.activeSelf);
         scene.Act("wait", "0.9");
         Assert.NotNull(scene.car2.GetComponent<Rigidbody>());
         scene.Act("wait", "0.2");
@@ -88,7 +85,7 @@ public class JobTests
     {
         var scene = new GameScene(level, 1);
 
-        Assert.False(Child(scene.trailer, "Ramp").gameObject.activeSelf);
+        Assert.False(GameScene.ChildNamed(scene.trailer, "Ramp").gameObject.activeSelf);
         Assert.True(scene.trailer.GetComponent<RCCTruckTrailer>().enabled);
     }
 
@@ -101,7 +98,7 @@ public class JobTests
         Assert.Equal("Level_8", level.name);
         Assert.False(level.activeSelf);
         Assert.True(scene.truck.GetComponent<RCCCarControllerV2>().enabled);
-        Assert.Equal(Child(level, "TruckSpawnPoint").position, scene.truck.transform.position);
+        Assert.Equal(GameScene.ChildNamed(level, "TruckSpawnPoint").position, scene.truck.transform.position);
         Assert.Same(scene.truck.transform, CarCamera(scene).playerCar);
         Assert.False(SwitchToCar().activeSelf);
         Assert.False(Arrow(scene.truck).activeSelf);
@@ -154,7 +151,7 @@ public class JobTests
         Assert.False(truckController.enabled);
         Assert.True(scene.truck.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Arrow(scene.truck).activeSelf);
-        Assert.True(Child(scene.trailer, "Ramp").gameObject.activeSelf);
+        Assert.True(GameScene.ChildNamed(scene.trailer, "Ramp").gameObject.activeSelf);
         Assert.True(scene.car1.GetComponent<RCCCarControllerV2>().enabled);
         Assert.True(scene.car1.GetComponent<RCCCarControllerV2>().engineRunning);
         Assert.True(Arrow(scene.car1).activeSelf);
@@ -205,7 +202,7 @@ public class JobTests
         Assert.True(Arrow(scene.truck).activeSelf);
         Assert.True(scene.trailer.GetComponent<RCCTruckTrailer>().enabled);
         Assert.False(scene.trailer.GetComponent<Rigidbody>().isKinematic);
-        Assert.False(Child(scene.trailer, "Ramp").gameObject.activeSelf);
+        Assert.False(GameScene.ChildNamed(scene.trailer, "Ramp").gameObject.activeSelf);
         Assert.Same(scene.trailer.transform, scene.car1.transform.parent);
         Assert.Null(scene.car1.GetComponent<RCCCarControllerV2>());
         Assert.Same(scene.truck.transform, CarCamera(scene).playerCar);
@@ -225,8 +222,8 @@ public class JobTests
     public void ParkingHandsOverToTheOtherCar(int level, string parked, string next, bool onTrailer)
     {
         var scene = new GameScene(level, 1);
-        var parkedCar = Vehicle(scene, parked);
-        var nextCar = Vehicle(scene, next);
+        var parkedCar = scene.Named(parked);
+        var nextCar = scene.Named(next);
 
         scene.Act("park", parked);
 
@@ -258,7 +255,7 @@ public class JobTests
 
         scene.Act("swipe", "540", "500", "540", "900");
         Assert.False(CarCamera(scene).enabled);
-        Assert.Same(Child(scene.car1, "Anchor"), scene.camera.transform.parent);
+        Assert.Same(GameScene.ChildNamed(scene.car1, "Anchor"), scene.camera.transform.parent);
         Assert.Equal(335f, scene.camera.transform.localEulerAngles.x);
         scene.Act("swipe", "540", "500", "700", "500");
         Assert.Equal(13f, scene.camera.transform.localEulerAngles.y);
