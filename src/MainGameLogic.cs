@@ -159,11 +159,11 @@ public class MainGameLogic : MonoBehaviour
                         {
                             if (child2.name == "Trailer (1)")
                             {
-                                foreach (Transform chil3 in child2)
+                                foreach (Transform child3 in child2)
                                 {
-                                    if (chil3.name == "Trigger1")
+                                    if (child3.name == "Trigger1")
                                     {
-                                        trigger = chil3.transform;
+                                        trigger = child3.transform;
                                         child.GetComponent<LookAtTargetController>().Target = trigger.transform;
                                     }
                                 }
