@@ -22,8 +22,9 @@ public class MainGameLogic : MonoBehaviour
     public GameObject truck;
     
     /// <summary>
-    /// The arrow's current target. Update overwrites it every frame in levels 1–3, 8, 9 and 11,
-    /// where it also holds the car checkpoint.
+    /// The truck arrow's target in levels 1–3, 8, 9 and 11, which Update sets every frame from the
+    /// level's checkpoints. In the other levels but 10 it holds the car checkpoint, which no arrow
+    /// here reads.
     /// </summary>
     private Transform trigger;
     /// <summary>
