@@ -34,14 +34,6 @@ public class touchControl : MonoBehaviour
                 {
                     switch (touch.phase)
                     {
-                        case TouchPhase.Began:
-                            {
-
-                                startPos = touch.position;
-
-                                break;
-                            }
-
                         case TouchPhase.Moved:
                             {
                                 // Distance is measured from the touch start, not from the last
